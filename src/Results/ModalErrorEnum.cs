@@ -1,0 +1,13 @@
+namespace Ace.Announcements.Modals.Results
+{
+	public enum ModalErrorEnum
+	{
+		/// <summary>
+		/// Failure reasons a modal announcement can report.
+		/// </summary>
+		InvalidAnnouncement,
+		DuplicateRequest,
+		WidgetError,
+		DismissedModal
+	}
+}
