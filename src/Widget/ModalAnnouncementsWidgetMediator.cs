@@ -50,8 +50,8 @@ namespace Ace.Announcements.Modals.Widget
         /// </summary>
         private readonly Dictionary<string, AnnouncementLayerSlot> widgetInfoMapping;
         /// <summary>
-        /// Holds at most one announcement per layer, the latest one dispatched to it. A newer
-        /// dispatch to the same layer overwrites the older one.
+        /// Holds at most one announcement per layer, the latest one dispatched to it and not yet
+        /// shown. A newer dispatch to the same layer overwrites the older one.
         /// </summary>
         private readonly Dictionary<string, ModalAnnouncement> pendingAnnouncements;
 
@@ -249,7 +249,23 @@ namespace Ace.Announcements.Modals.Widget
         {
             ModalAnnouncement announcement = (ModalAnnouncement) content;
 
+            // Once its variant is created the announcement is shown, no longer pending.
+            this.RemoveAnnouncement(announcement);
+
             this.UpdateWidgetInformation(variantLifetimeManager, announcement);
+
+            // With a visibility provider the layer shows with its content hidden, and the content
+            // then follows the provider.
+            IVisibilityInformationProvider modalProvider = announcement.Model.VisibilityInformationProvider;
+            if (modalProvider == null)
+            {
+                this.Presenter.ShowLayer(announcement.Layer);
+            }
+            else
+            {
+                this.Presenter.ShowLayerWithHiddenContent(announcement.Layer);
+                modalProvider.SubscribeToVisibilityChanges(this.CanShowModalContent);
+            }
 
             this.HandleAnnouncementShown(announcement.Model);
         }
