@@ -105,7 +105,7 @@ namespace Ace.Widgets.Respin
             unanswered.Clear();
             foreach (var intent in intents)
             {
-                foreach (var value in new List<object>(intent.Properties.Values))
+                foreach (var value in intent.Properties.Values)
                 {
                     (value as RespinModal)?.OnActivated?.Invoke();
                 }

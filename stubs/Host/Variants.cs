@@ -1,6 +1,7 @@
 // Stand-in for the client framework's widget variants. A built variant becomes ready when it is first
 // activated (the real builder loads it in the background), and then hands its lifetime manager on.
 using System;
+using System.Collections.Generic;
 using Ace.Core.Lifetime;
 using Ace.Variants;
 using Ace.Variants.Lifetime;
@@ -34,7 +35,7 @@ namespace Ace.Widgets.Variants
         public string OperationId { get; set; }
         public string VariantType { get; set; }
         public string VariantName { get; set; }
-        public System.Collections.Generic.Dictionary<string, object> WidgetProperties { get; set; }
+        public Dictionary<string, object> WidgetProperties { get; set; }
         public string WidgetContainerKey { get; set; }
         public string ParentName { get; set; }
     }
