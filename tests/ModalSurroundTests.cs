@@ -106,22 +106,31 @@ namespace Ace.Announcements.Modals.Tests
             visibility.SetVisible(false);
             Assert.Equal($"{StringTable.GetString40()} Surround key", LastSent());
 
+            mediator.Deactivate();
+            visibility.SetVisible(true);
+            Assert.Equal(3, host.Bus.Sent.Count);
+
+            mediator.Activate();
+            visibility.SetVisible(false);
+            Assert.Equal(5, host.Bus.Sent.Count);
+
             mediator.Dispose();
             visibility.SetVisible(true);
-            Assert.Equal(2, host.Bus.Sent.Count);
+            Assert.Equal(5, host.Bus.Sent.Count);
         }
 
         [Fact]
-        public void ADismissRequestWithThisModalKeySetsTheTitle()
+        public void ADismissRequestWithThisModalKeyDismissesTheContent()
         {
             var presenter = new ModalSurroundWidgetPresenter();
             Initialise(Configure(Model()), presenter);
 
-            host.Bus.SendNotification(StringTable.GetString38(), "other", "Ignored");
-            Assert.Equal("Title", presenter.Title);
+            host.Bus.SendNotification(StringTable.GetString38(), "other", null);
+            Assert.Single(host.Bus.Sent);
 
-            host.Bus.SendNotification(StringTable.GetString38(), "key", "Dismissing");
-            Assert.Equal("Dismissing", presenter.Title);
+            host.Bus.SendNotification(StringTable.GetString38(), "key", null);
+            Assert.Equal($"{StringTable.GetString40()} Surround key", LastSent());
+            Assert.Equal("Title", presenter.Title);
         }
     }
 }

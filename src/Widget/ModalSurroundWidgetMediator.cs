@@ -98,7 +98,7 @@ namespace Ace.Announcements.Modals.Widget
             }
 
             // The subscription is made after the initial request, so a change raised during the
-            // request is not seen. Dispose removes the subscription again.
+            // request is not seen. Deactivation and Dispose remove the subscription again.
             if (this.HasVisibilityProvider)
             {
                 this.AnnouncementVisibilityProvider.SubscribeToVisibilityChanges(this.OnAnnouncementVisibilityChanged);
@@ -107,6 +107,11 @@ namespace Ace.Announcements.Modals.Widget
 
         protected override void OnDeactivate()
         {
+            if (this.HasVisibilityProvider)
+            {
+                this.AnnouncementVisibilityProvider.UnsubscribeFromVisibilityChanges(this.OnAnnouncementVisibilityChanged);
+            }
+
             // The dismiss notification is sent before base deactivation, while notifications can
             // still go out.
             this.DismissWidget();
@@ -174,7 +179,7 @@ namespace Ace.Announcements.Modals.Widget
                 return;
             }
 
-            this.Presenter.SetTitle(notification.Type);
+            this.DismissWidget();
         }
 
         public override void Dispose()
