@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using Ace.Announcements.Decorators;
 using Ace.Announcements.Modals.Values;
@@ -83,10 +82,9 @@ namespace Ace.Announcements.Modals.Decorators
 		{
 			// The index is positional in the configured button order; for example, index 1 selects
 			// the second button, and an index outside the list throws.
-			object[] buttonObjects = EnumerableUtils.ToArray((IEnumerable)Buttons);
+			object[] buttonObjects = EnumerableUtils.ToArray(Buttons);
 
-			var modalPromptButton = buttonObjects[buttonIndex];
-			return (MessagePromptButton)modalPromptButton;
+			return (MessagePromptButton)buttonObjects[buttonIndex];
 		}
 	}
 }

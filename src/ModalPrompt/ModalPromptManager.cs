@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Ace.ActionsIntents.Actions;
 using Ace.ActionsIntents.Intents;
 using Ace.Announcements.Modals.Widget;
@@ -159,17 +158,15 @@ namespace Ace.Announcements.Modals.ModalPrompt
 				FooterWidgetClass = modal.FooterWidgetModel != null ? modal.FooterWidgetModel.WidgetContainerClass : null,
 			};
 
-			// The Properties cast assumes the intent model stores its properties in a Dictionary;
-			// another type would throw here.
 			var intentModel = new IntentModel(Values.ModalPromptManagerValueObject.MODAL_INTENT);
-			((Dictionary<string, object>)intentModel.Properties)[Values.ModalPromptManagerValueObject.INTENT_MODALPROMPT_PROPERTIES] = widgetConfig;
+			intentModel.Properties[Values.ModalPromptManagerValueObject.INTENT_MODALPROMPT_PROPERTIES] = widgetConfig;
 
 			// resolve the modal's promise once the cancellation token fires
 			intentModel.CompletionAction = (shownIntent) =>
 			{
 				// The promise is read from the shown intent's properties; a missing key throws
 				// rather than yielding null.
-				var modalPromise = (IRespinPromiseAction<RespinDialogResult>)((Dictionary<string, object>)shownIntent.Properties)[Values.ModalPromptManagerValueObject.INTENT_MODAL_PROMPTPROMISE];
+				var modalPromise = (IRespinPromiseAction<RespinDialogResult>)shownIntent.Properties[Values.ModalPromptManagerValueObject.INTENT_MODAL_PROMPTPROMISE];
 
 				if (modalPromise != null)
 				{
