@@ -168,8 +168,7 @@ namespace Ace.Announcements.Modals.Widget
         {
             // A non-modal announcement becomes null here. HandleAnnouncementDispatch rejects it,
             // and no error is reported because there is no context to report to.
-            ModalAnnouncement modalAnnouncement = announcement as ModalAnnouncement;
-            this.HandleAnnouncementDispatch(modalAnnouncement);
+            this.HandleAnnouncementDispatch(announcement as ModalAnnouncement);
         }
 
         private void HandleAnnouncementDispatch(ModalAnnouncement announcement)
@@ -202,7 +201,7 @@ namespace Ace.Announcements.Modals.Widget
 
             // Completion fires from the modal's OnActivated callback with a null lifetime manager,
             // so the slot's WidgetLifetimeManager ends up null.
-            this.BuildWidgetToAnnouncement(announcement, (a, b) => this.HandleVariantCreated(a as ModalAnnouncement, b));
+            this.BuildWidgetToAnnouncement(announcement, this.HandleVariantCreated);
         }
 
         private bool ValidAnnouncement(ModalAnnouncement announcement)
@@ -327,8 +326,7 @@ namespace Ace.Announcements.Modals.Widget
 
         void IAnnouncementSchedulerHandler.OnAnnouncementRemoved(IAnnouncement announcement)
         {
-            WidgetVariantAnnouncement modalAnnouncement = announcement as WidgetVariantAnnouncement;
-            this.CloseAnnouncement(modalAnnouncement);
+            this.CloseAnnouncement(announcement as WidgetVariantAnnouncement);
         }
 
         private void CloseAnnouncement(WidgetVariantAnnouncement announcement)
@@ -346,7 +344,7 @@ namespace Ace.Announcements.Modals.Widget
                 return;
             }
 
-            if (this.DestroyAnnouncement(announcement))
+            if (this.IsAnnouncementInItsLayer(announcement))
             {
                 // Content is hidden and the layer destroyed only when the slot holds this same
                 // announcement, compared by Equals.
@@ -382,11 +380,11 @@ namespace Ace.Announcements.Modals.Widget
             this.Presenter.HideLayer(layerName);
         }
 
-        private bool DestroyAnnouncement(WidgetVariantAnnouncement announcement)
+        private bool IsAnnouncementInItsLayer(WidgetVariantAnnouncement announcement)
         {
             AnnouncementLayerSlot modalInformation = this.GetWidgetInfo(announcement.Layer);
             // Throws when announcement.Layer has no slot, because GetWidgetInfo then returns null.
-            return this.IsAnnouncementMatchingWidgetVariant(announcement, (WidgetVariantAnnouncement) modalInformation.GetAnnouncement());
+            return this.IsAnnouncementMatchingWidgetVariant(announcement, modalInformation.GetAnnouncement());
         }
 
         private WidgetVariantAnnouncement GetPendingAnnouncementForLayer(string layerName)
@@ -480,9 +478,9 @@ namespace Ace.Announcements.Modals.Widget
                 return;
             }
 
-            this.ForgetWidgetPendingModalId(((WidgetVariantAnnouncement) modalInformation.GetAnnouncement()).Model.Id);
+            this.ForgetWidgetPendingModalId(modalInformation.GetAnnouncement().Model.Id);
 
-            IVisibilityInformationProvider modalProvider = ((WidgetVariantAnnouncement) modalInformation.GetAnnouncement()).Model.VisibilityInformationProvider;
+            IVisibilityInformationProvider modalProvider = modalInformation.GetAnnouncement().Model.VisibilityInformationProvider;
 
             if (modalProvider != null)
             {
@@ -548,10 +546,9 @@ namespace Ace.Announcements.Modals.Widget
                 return;
             }
 
-            var announcementContext = announcement.Model.AnnouncementContext;
             // Assumes the model and its AnnouncementContext are not null. Only the announcement
             // itself is checked.
-            announcementContext.ReportError(new ModalAnnouncementError(ModalErrorEnum.WidgetError));
+            announcement.Model.AnnouncementContext.ReportError(new ModalAnnouncementError(ModalErrorEnum.WidgetError));
         }
 
         private void OnModalDestroyed(WidgetVariantAnnouncement announcement)
@@ -561,12 +558,7 @@ namespace Ace.Announcements.Modals.Widget
                 return;
             }
 
-            AnnouncementModel model = announcement.Model;
-
-            var errorData = new ModalAnnouncementError(ModalErrorEnum.DismissedModal);
-
-            var announcementContext = model.AnnouncementContext;
-            announcementContext.ReportError(errorData);
+            announcement.Model.AnnouncementContext.ReportError(new ModalAnnouncementError(ModalErrorEnum.DismissedModal));
         }
 
         private bool IsAnnouncementMatchingWidgetVariant(WidgetVariantAnnouncement announcement1, WidgetVariantAnnouncement announcement2)
