@@ -1,10 +1,10 @@
 namespace Ace.Announcements.Modals.Results
 {
+	/// <summary>
+	/// Failure reasons a modal announcement can report.
+	/// </summary>
 	public enum ModalErrorEnum
 	{
-		/// <summary>
-		/// Failure reasons a modal announcement can report.
-		/// </summary>
 		InvalidAnnouncement,
 		DuplicateRequest,
 		WidgetError,

@@ -160,8 +160,8 @@ namespace Ace.Announcements.Modals.Widget
         private void CreateWidgetInformation()
         {
             WidgetVariantLifetimeManagerBuilder widgetLifetimeManagerBuilder = new WidgetVariantLifetimeManagerBuilder(base.DisposableContainer);
-            WidgetVariantBuildModel widgetPipelineInformation = this.CreateWidgetVariantBuildModel();
-            this.variant = widgetLifetimeManagerBuilder.BuildAsync(widgetPipelineInformation);
+            WidgetVariantBuildModel widgetVariantBuildModel = this.CreateWidgetVariantBuildModel();
+            this.variant = widgetLifetimeManagerBuilder.BuildAsync(widgetVariantBuildModel);
             this.variant.OnManagerAvailable = this.HandleWidgetAvailable;
         }
 
@@ -195,10 +195,10 @@ namespace Ace.Announcements.Modals.Widget
         private void CreateTitleInformation()
         {
             WidgetVariantLifetimeManagerBuilder widgetLifetimeManagerBuilder = new WidgetVariantLifetimeManagerBuilder(base.DisposableContainer);
-            WidgetVariantBuildModel widgetPipelineInformation = this.CreateWidgetVariantBuildModel();
+            WidgetVariantBuildModel widgetVariantBuildModel = this.CreateWidgetVariantBuildModel();
             // The title is built from the same build model as the content, so it uses the same
             // variant type, name and container.
-            this.title = widgetLifetimeManagerBuilder.BuildAsync(widgetPipelineInformation);
+            this.title = widgetLifetimeManagerBuilder.BuildAsync(widgetVariantBuildModel);
             this.title.OnManagerAvailable = this.HandleWidgetAvailable;
         }
     }
