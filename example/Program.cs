@@ -38,7 +38,7 @@ priorities.Priorities[StringTable.GetString27()] = 2;
 configuration.PriorityTypes["ModalPriorities"] = priorities;
 var actionPerformer = new ActionPerformer();
 
-Console.WriteLine("== Jobs 1-4: modal prompt");
+Console.WriteLine("== Modal prompt");
 var prompts = new ModalPromptManager(actionPerformer, factory, bus, bridge);
 prompts.OnShow += id => Console.WriteLine($"OnShow raised with {id}");
 prompts.OnHide += id => Console.WriteLine($"OnHide raised with {id}");
@@ -61,7 +61,7 @@ Console.WriteLine($"promise resolved after cancelling: {promise.IsResolved}");
 bus.SendNotification(ModalPromptManagerValueObject.ON_SHOW_NOTIFICATION, "MessagePromptWidget", null);
 bus.SendNotification(ModalPromptManagerValueObject.ON_HIDE_NOTIFICATION, "MessagePromptWidget", null);
 
-Console.WriteLine("== Jobs 5-6: modal announcements in layers");
+Console.WriteLine("== Modal announcements in layers");
 var layersConfiguration = new ModalAnnouncementsWidgetConfiguration("Root");
 layersConfiguration.Initialise(new ModalAnnouncementsWidgetCustomisationModel { PipelineType = "Modals" }, null);
 var layersPresenter = new ModalAnnouncementsWidgetPresenter();
@@ -94,7 +94,7 @@ bus.SendNotification(ModalPromptAnnouncementValueObject.MODAL_PROMPT_NOTIFICATIO
 var tapped = bus.Sent.Last(n => n.Name == ModalPromptAnnouncementValueObject.BUTTON_TAPPED_NOTIFICATION);
 Console.WriteLine($"{tapped.Name}: button {tapped.Body} of announcement {tapped.Type}");
 
-Console.WriteLine("== Jobs 7-8: modal surround");
+Console.WriteLine("== Modal surround");
 var surroundConfiguration = new ModalSurroundWidgetConfiguration("ModalLayers");
 surroundConfiguration.Initialise(
     new ModalSurroundWidgetCustomisationModel { Title = "News", ViewName = "NewsView", WidgetVariantName = "NewsContent", WidgetVariantType = "Widget", ShowDismissButton = true },
