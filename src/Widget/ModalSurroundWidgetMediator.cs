@@ -107,10 +107,7 @@ namespace Ace.Announcements.Modals.Widget
 
         protected override void OnDeactivate()
         {
-            if (this.HasVisibilityProvider)
-            {
-                this.AnnouncementVisibilityProvider.UnsubscribeFromVisibilityChanges(this.OnAnnouncementVisibilityChanged);
-            }
+            this.StopFollowingVisibility();
 
             // The dismiss notification is sent before base deactivation, while notifications can
             // still go out.
@@ -184,12 +181,17 @@ namespace Ace.Announcements.Modals.Widget
 
         public override void Dispose()
         {
+            this.StopFollowingVisibility();
+
+            base.Dispose();
+        }
+
+        private void StopFollowingVisibility()
+        {
             if (this.HasVisibilityProvider)
             {
                 this.AnnouncementVisibilityProvider.UnsubscribeFromVisibilityChanges(this.OnAnnouncementVisibilityChanged);
             }
-
-            base.Dispose();
         }
 
         private void CreateTitleInformation()
